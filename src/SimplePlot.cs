@@ -133,9 +133,9 @@ float nm = 1E-9f;
 float ev = 1.6E-19f;
 float electronMass = 9.1093825E-31f;
 
-// This is the kinetic coefficient -hbar^2/(2m) in units of nm and eV. It divides by nm twice and
-// by eV once.
-float coef=-hbar*hbar/2/electronMass/nm/nm/ev;// -hbar^2/2m *(lambda/d)^2  ,in nm and eV
+// This is the kinetic coefficient -hbar^2/(2m) in units of nm and eV, worked out in double because
+// hbar*hbar underflows a float.
+float coef=(float)(-(double)hbar*hbar/2/electronMass/nm/nm/ev);// -hbar^2/2m *(lambda/d)^2  ,in nm and eV
 
 float[] xw = numeric.linspace(xmin,xmax,num_points-2);
 
@@ -233,8 +233,8 @@ for(int i=0;i<num_points-3;i+=1){
 	  
   		  // Putting zeros back at both ends restores the wall values, so each psi again has
   		  // num_points entries.
-  		  ArrayTools.Push<float>(psi , 0);
-	  	  ArrayTools.PushLast<float>(psi , 0);
+  		  psi = ArrayTools.Push<float>(psi , 0);
+	  	  psi = ArrayTools.PushLast<float>(psi , 0);
 
 		 
 		// Normalises psi so that the trapezoid integral of psi^2 equals 1.

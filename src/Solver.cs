@@ -167,8 +167,8 @@ for(int i=0;i<num_points-3;i+=1){
 	  
   		  // The wall zeros are added back before normalising, so each wave function spans all
   		  // num_points.
-  		  ArrayTools.Push<float>(psi , 0);
-	  	  ArrayTools.PushLast<float>(psi , 0);
+  		  psi = ArrayTools.Push<float>(psi , 0);
+	  	  psi = ArrayTools.PushLast<float>(psi , 0);
 
 		 
 		float psiArea= trapz(dx , prob(psi));

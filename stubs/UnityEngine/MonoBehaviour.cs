@@ -66,7 +66,7 @@ namespace UnityEngine
 
 		internal static void Clear()
 		{
-			foreach (GameObject o in objects) Kill(o);
+			foreach (GameObject o in objects.ToList()) Kill(o);
 			objects.Clear(); pendingDestroy.Clear(); coroutines.Clear();
 			activeScene = 0; pendingScene = -1; frame = 0; time = 0;
 			Physics2D.Clear();
