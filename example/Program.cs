@@ -54,6 +54,7 @@ public static class MeasurementLevel
 			GameObject detector = Make("Detector", bottom, -0.21f, 0.1f, "Owned");
 			foreach (var (part, px) in new[] { ("DetectorLeftEnd", -1.5f), ("DetectorRightEnd", 1.5f), ("DetectorMiddle", 0f), ("DetectorBase", 0f), ("DetectorHandle", 0.3f) })
 				Make(part, detector, px).AddComponent<SpriteRenderer>().sprite = Blank(10, 10);
+			detector.AddComponent<DetectorScript>();
 			Make("DetectorCapacity").AddComponent<TextMesh>();
 			Make("RoboCapacityText").AddComponent<TextMesh>();
 			Make("RobotFill").AddComponent<LineRenderer>();
