@@ -54,7 +54,7 @@ public class EnemyScript2 : MonoBehaviour
         if(t < intervalTime) t += Time.deltaTime;
         // Fires every intervalTime seconds; t is reset to zero only when a shot finishes or a
         // shock occurs.
-        if(t >= intervalTime && !isShooting) StartCoroutine("EnemyShoot");
+        if(t >= intervalTime && !isShooting && !shocked) StartCoroutine("EnemyShoot");
         if(movementAllowed)
         {
           // Bounces off the left bound at xmin+1 and the right bound at xmax, clamping position so

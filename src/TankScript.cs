@@ -24,11 +24,11 @@ public class TankScript : MonoBehaviour {
 	/// 0.
 	/// </summary>
 	void OnCollisionEnter2D(Collision2D coll){
-		if(coll.gameObject.name=="Robot"){
+		if(coll.transform.root.name=="Robot"){
 			
-			tank.changeTankFill(coll.gameObject.GetComponent<RoboController>().roboFill);
+			tank.changeTankFill(coll.transform.root.GetComponent<RoboController>().roboFill);
 
-			coll.gameObject.GetComponent<RoboController>().changeRoboFillToValue(0);
+			coll.transform.root.GetComponent<RoboController>().changeRoboFillToValue(0);
 			
 			  // A full tank spawns the completion prefab and loads the next build index. It is not
 			  // bounded, so the last scene has no next scene to load.
