@@ -235,13 +235,14 @@ public class Platforms1_Mult_Tut : TutorialUtilities
         else
         {
             // Checked on every paused frame without a wait flag: whenever the enemy reads shocked,
-            // the next step runs and pause is cleared. This is also true in the same frame as the
-            // waitForEnemyShock check below, so both can fire and two steps may be taken at once.
+            // the next step runs and pause is cleared; it answers the shock wait too, so the
+            // waitForEnemyShock check below does not take a second step in the same frame.
             if (enemyBot.GetComponent<EnemyBotLure>().shocked)
             {
                 s[sCounter]();
                 sCounter++;
                 pause = false;
+                waitForEnemyShock = false;
             }
             if (waitForLever)
             {

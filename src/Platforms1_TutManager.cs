@@ -170,6 +170,7 @@ public class Platforms1_TutManager : TutorialUtilities {
 				s[sCounter]();
 				sCounter++;
 				pause = false;
+				waitForEnemyShock = false;
 
 			}
 			

@@ -75,8 +75,9 @@ namespace UnityEngine
 
 		internal static void Clear() => contacts.Clear();
 
-		static bool Live(Collider2D c) => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy;
-		static Rigidbody2D Body(Collider2D c) { Rigidbody2D rb = c.attachedRigidbody; return rb != null && rb.simulated ? rb : null; }
+		// A body that is not simulated takes its colliders out of the world with it.
+		static bool Live(Collider2D c) => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy && (c.attachedRigidbody == null || c.attachedRigidbody.simulated);
+		static Rigidbody2D Body(Collider2D c) => c.attachedRigidbody;
 
 		static bool Overlap(Bounds a, Bounds b, float skin) =>
 			a.min.x < b.max.x + skin && b.min.x < a.max.x + skin && a.min.y < b.max.y + skin && b.min.y < a.max.y + skin;
