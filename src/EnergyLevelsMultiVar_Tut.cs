@@ -78,6 +78,7 @@ public class EnergyLevelsMultiVar_Tut : TutorialUtilities
 
         // Two custom levels for this tutorial; the text shown later speaks of 0.5, 2.2 and 4.3 eV,
         // so a change here may need matching text changes.
+        el.customizeLevels = true;
         el.num_elevel = 2;
         el.custom_levels = new float[] {1.0f, 2.7f};
 
