@@ -120,15 +120,15 @@ public static class Program
 		while ((line = Console.ReadLine()) != null) {
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) continue;
-			if (!int.TryParse(words[^1], out int frames)) frames = 1;
-			string[] names = int.TryParse(words[^1], out _) ? words[..^1] : words;
-			KeyCode[] keys = new KeyCode[names.Length];
+			bool counted = int.TryParse(words[^1], out int frames);
+			string[] names = counted ? words[..^1] : words;
+			if (!counted) frames = 1;
 			string unknown = names.FirstOrDefault(n => !Enum.TryParse(n, out KeyCode _) || int.TryParse(n, out _));
 			if (unknown != null) {
 				Console.WriteLine("Unknown key: " + unknown);
 				continue;
 			}
-			for (int i = 0; i < names.Length; i++) keys[i] = Enum.Parse<KeyCode>(names[i]);
+			KeyCode[] keys = names.Select(Enum.Parse<KeyCode>).ToArray();
 			Host.Hold(keys);
 			Host.Step(frames);
 			Host.Release(keys);

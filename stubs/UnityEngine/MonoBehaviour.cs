@@ -23,7 +23,6 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine) => World.StopCoroutines(this, c => c == routine);
 		public void StopCoroutine(string methodName) => World.StopCoroutines(this, c => c.methodName == methodName);
 		public void StopAllCoroutines() => World.StopCoroutines(this, null);
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public sealed class Coroutine
@@ -45,9 +44,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime => World.Step;
-		public static float fixedDeltaTime => World.Step;
-		public static float time => (float)World.time;
-		public static int frameCount => (int)World.frame;
 	}
 
 	/// The stand-in's world: every object, the pending destroys and scene load, the coroutines, and one frame of play.

@@ -170,7 +170,6 @@ namespace UnityEngine
 	public partial class Behaviour : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isActiveAndEnabled => enabled && go.activeInHierarchy;
 	}
 
 	public partial class Transform : Component, IEnumerable
@@ -182,8 +181,8 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get => localPos; set => localPos = value; }
 		public Vector3 localScale { get => localScl; set => localScl = value; }
-		public Quaternion localRotation { get => localRot; set => localRot = value; }
-		public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
+		internal Quaternion localRotation { get => localRot; set => localRot = value; }
+		internal Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
 
 		public Vector3 position
 		{
@@ -198,11 +197,10 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles => rotation.eulerAngles;
-		public Vector3 localEulerAngles => localRot.eulerAngles;
 
-		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+		internal Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 l = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
 			return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
@@ -224,7 +222,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetParent(Transform p) => parent = p;
 		public Transform root => parentT == null ? this : parentT.root;
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];

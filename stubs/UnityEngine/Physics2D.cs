@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Force }
 
 	public partial class Rigidbody2D : Component
 	{
@@ -15,14 +15,9 @@ namespace UnityEngine
 		public float gravityScale { get; set; } = 1;
 		public float mass { get; set; } = 1;
 		public bool simulated { get; set; } = true;
-		public bool isKinematic { get; set; }
 		public float angularVelocity { get; set; }
 		public void AddForce(Vector2 f) => AddForce(f, ForceMode2D.Force);
-		public void AddForce(Vector2 f, ForceMode2D mode)
-		{
-			if (mode == ForceMode2D.Force) force = force + f;
-			else velocity = velocity + f * (1 / mass);
-		}
+		public void AddForce(Vector2 f, ForceMode2D mode) => force = force + f;
 	}
 
 	public partial class Collider2D : Behaviour
@@ -61,8 +56,6 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
-		public Rigidbody2D rigidbody { get; internal set; }
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 	}
@@ -98,7 +91,7 @@ namespace UnityEngine
 			List<Collider2D> colliders = World.objects.Where(o => o.activeInHierarchy)
 				.SelectMany(o => o.components.OfType<Collider2D>()).Where(Live).ToList();
 			foreach (Rigidbody2D rb in World.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList()) {
-				if (!rb.simulated || rb.isKinematic) { rb.force = Vector2.zero; continue; }
+				if (!rb.simulated) { rb.force = Vector2.zero; continue; }
 				rb.velocity = rb.velocity + (gravity * rb.gravityScale + rb.force * (1 / rb.mass)) * dt;
 				rb.force = Vector2.zero;
 				rb.transform.position = rb.transform.position + (Vector3)(rb.velocity * dt);
@@ -153,7 +146,7 @@ namespace UnityEngine
 			if (trigger) arg = other;
 			else {
 				Rigidbody2D otherBody = other.attachedRigidbody;
-				arg = new Collision2D { collider = other, otherCollider = self, rigidbody = otherBody,
+				arg = new Collision2D { collider = other,
 					gameObject = otherBody != null ? otherBody.gameObject : other.gameObject };
 			}
 			string message = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";

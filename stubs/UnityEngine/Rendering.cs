@@ -26,16 +26,14 @@ namespace UnityEngine
 		int Index(int x, int y) => Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1);
 		public Color GetPixel(int x, int y) => pixels[Index(x, y)];
 		public void SetPixel(int x, int y, Color c) => pixels[Index(x, y)] = c;
-		public void Apply() { }
 	}
 
 	public partial class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public float pixelsPerUnit { get; private set; } = 100;
+		Rect rect;
+		float pixelsPerUnit = 100;
 		internal Vector2 size => new Vector2(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit);
-		public Bounds bounds => new Bounds(Vector3.zero, size);
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100) =>
 			new Sprite { texture = texture, rect = rect, pixelsPerUnit = pixelsPerUnit };
@@ -55,7 +53,6 @@ namespace UnityEngine
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
 		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 
 		public override Bounds bounds
 		{
@@ -73,8 +70,6 @@ namespace UnityEngine
 		public bool useWorldSpace { get; set; } = true;
 		public Color startColor { get; set; } = Color.white;
 		public Color endColor { get; set; } = Color.white;
-		public float startWidth { get; set; } = 1;
-		public float endWidth { get; set; } = 1;
 
 		public int positionCount
 		{
@@ -83,7 +78,7 @@ namespace UnityEngine
 		}
 
 		public void SetVertexCount(int count) => positionCount = count;
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+		public void SetWidth(float start, float end) { }
 		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 		public Vector3 GetPosition(int index) => points[index];
 
@@ -92,8 +87,6 @@ namespace UnityEngine
 			if (index < 0 || index >= points.Count) { Debug.LogError("LineRenderer.SetPosition index out of bounds!"); return; }
 			points[index] = position;
 		}
-
-		public void SetPositions(Vector3[] positions) { positionCount = positions.Length; for (int i = 0; i < positions.Length; i++) points[i] = positions[i]; }
 
 		public override Bounds bounds
 		{
@@ -116,8 +109,6 @@ namespace UnityEngine
 		public Vector3[] vertices { get; set; } = new Vector3[0];
 		public int[] triangles { get; set; } = new int[0];
 		public Vector3[] normals { get; set; } = new Vector3[0];
-		public Vector2[] uv { get; set; } = new Vector2[0];
-		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; normals = new Vector3[0]; uv = new Vector2[0]; }
 	}
 
 	public partial class MeshFilter : Component
