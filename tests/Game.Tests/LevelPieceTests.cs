@@ -81,10 +81,14 @@ public class LevelPieceTests : SceneTest {
 	[Fact]
 	public void J14_ToolClickSpendsItsCostFromTheBatteryDownToZero() {
 		BatteryFill battery = Battery(10, 3);
-		Sprite("ToolLight", null, 2, 3).AddComponent<ToolLightScript>().cost = 2;
+		MeasurementLevel.Build().transform.position = new Vector3(-1, -2);
+		Sprite("ToolCharge", null, 2, 3).AddComponent<ToolChargeScript>().cost = 2;
 		Host.Step();
 		Click(new Vector2(2, 3));
 		Assert.Equal(1f, battery.filled);
+		GameObject charge = Find("ChargePlus(Clone)");
+		Assert.NotNull(charge.GetComponent<Charge>());
+		Assert.Equal(new Vector3(-1, -2.24f), charge.transform.position);
 		Click(new Vector2(2, 3));
 		Assert.Equal(0f, battery.filled);
 		Assert.Equal(0f, battery.GetComponent<LineRenderer>().GetPosition(1).y);
