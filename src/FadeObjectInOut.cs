@@ -8,7 +8,8 @@ using UnityEngine.UI;
 /// findable. A colour part is a component plus an index (a LineRenderer has a start and an end).
 /// </summary>
 public class FadeObjectInOut : MonoBehaviour {
-    // Each part's own alpha, taken the first time it is touched; FadeIn returns to it.
+    // Each part's own alpha, taken the first time it is touched; FadeIn returns to it, or to 1
+    // where it was 0.
     Dictionary<KeyValuePair<Component, int>, float> ownAlpha = new Dictionary<KeyValuePair<Component, int>, float>();
     // The running fade of each object, so a new fade of the same object replaces it.
     Dictionary<GameObject, Coroutine> fades = new Dictionary<GameObject, Coroutine>();
@@ -100,9 +101,9 @@ public class FadeObjectInOut : MonoBehaviour {
     }
 
     /// <summary>
-    /// Moves each part's alpha from where it is to its own alpha (show) or 0 at the rate that
-    /// covers the whole range in seconds, so a fade that replaces a running one carries on
-    /// instead of starting over. The first step is taken at once.
+    /// Moves each part's alpha from where it is to its own alpha (show; 1 where that was 0) or 0
+    /// at the rate that covers the whole range in seconds, so a fade that replaces a running one
+    /// carries on instead of starting over. The first step is taken at once.
     /// </summary>
     IEnumerator Fade(GameObject obj, bool show, float seconds)
     {
@@ -111,7 +112,7 @@ public class FadeObjectInOut : MonoBehaviour {
         float[] rate = new float[parts.Count];
         for (int i = 0; i < parts.Count; i++)
         {
-            float own = ownAlpha[parts[i]];
+            float own = show && ownAlpha[parts[i]] == 0 ? 1 : ownAlpha[parts[i]];
             target[i] = show ? own : 0;
             rate[i] = Mathf.Max(own, GetColor(parts[i]).a) / seconds;
         }

@@ -64,8 +64,8 @@ public class LeverScript : MonoBehaviour
     {
         leverAnim.SetBool("measure", false);                //Turn off lever animation 
         m.measureOn = false;                                //Turn off measure function
-        // Measurements clears the cloud and electron once when measureOn is false and showCloud is
-        // true, then lowers showCloud again.
+        // Measurements then clears the uncaught electron, and restores the cloud and lowers
+        // showCloud again once the robot holds no electron.
         m.showCloud = true;                                 //Allow for cloud to show when electron is taken away
     }
 

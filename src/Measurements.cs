@@ -126,7 +126,7 @@ public class Measurements : MonoBehaviour
                 robotC.roboFillFunction(1);         //Set the robot capacity to full
                 StartCoroutine(electronAbsorb());   //Run electron transfer code
                 // Because gotANewElectron was just set, the reset block below leaves the cloud
-                // hidden and the electron alive for electronAbsorb.
+                // hidden, and catchAction keeps the electron alive for electronAbsorb.
                 measureOn = false;                  //Each no more measurements; this measurement got caught
                 leverAnim.SetBool("measure", false);    //We don't need the lever animation anymore since its caught
             }
@@ -135,17 +135,20 @@ public class Measurements : MonoBehaviour
         {
             // Cleared every frame while off, so the next measureOn spawns a fresh electron.
             isMeasuring = false;    //Set back local variable
+            // After a lever Reset the uncaught electron goes, whether or not the robot holds one;
+            // one being caught is left to electronAbsorb, which renames and destroys it.
+            if (showCloud && !catchAction)
+            {
+                Destroy(GameObject.Find("electron"));                       //Kill electron if there is one
+                electronVisible = false;                                    //No longer visible
+            }
             // showCloud makes this run once per lever Reset, restoring the cloud colour and
-            // animation.
+            // animation; while the robot holds an electron it waits until the robot fires.
             if (!robotC.gotANewElectron && showCloud)       //If we got the cloud, then don't do anything bad
             {
                 cloud.GetComponent<SpriteRenderer>().color = cloudColor;    //Reset cloud color
                 cloud.GetComponent<Animator>().SetBool("measure", false);   //If the robotc doesn't have an electron, don't show clouds
                 showCloud = false;                                          //Hide theh cloud, don't run this again and again
-                // Finds only an uncaught electron; a caught one was renamed and is destroyed by
-                // electronAbsorb.
-                Destroy(GameObject.Find("electron"));                       //Kill electron if there is one
-                electronVisible = false;                                    //No longer visible
             }
         }
     }

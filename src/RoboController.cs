@@ -372,11 +372,13 @@ public class RoboController : MonoBehaviour {
 	}
 
 	public void roboFillFunction(float value) {
-		// Adds value, which may be negative. Going over capacity empties the gauge and starts a
-		// death; the result is clamped at zero and rounded to one decimal, so 2.46 becomes 2.5.
+		// Adds value, which may be negative. Going over capacity empties the gauge, drops the held
+		// electron and starts a death; the result is clamped at zero and rounded to one decimal,
+		// so 2.46 becomes 2.5.
 		roboFill += value;
 		if (roboFill > roboCapacity) {
 			roboFill = 0;	// Overcharge
+			gotANewElectron = false;
 			StartCoroutine("Death");
 		}
 

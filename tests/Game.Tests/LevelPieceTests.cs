@@ -52,23 +52,43 @@ public class LevelPieceTests : SceneTest {
 
 	[Fact]
 	public void J9_MeasurementInsideTheDetectorFillsItAndOneOutsideDoesNot() {
+		Host.Seed(6);	// pulls: miss, catch, four misses, catch, catch (overcharge), miss
 		RoboController rc = MeasurementLevel.Build();
-		rc.roboCapacity = 20;
-		Ally().periodicMeasure = true;
+		rc.roboCapacity = 2;
 		Play(110, KeyCode.RightArrow);
+		Ally().periodicMeasure = true;
 		Transform d = Find("Detector").transform;
-		int inside = 0, outside = 0;
-		for (int n = 0; n < 12; n++) {
+		GameObject dot = null;
+		// Waits for the ally's next pull: it shows a fresh dot at the new measured x; true when that is inside the
+		// detector and caught, which adds one to the gauge or, into a full one, overcharges it.
+		bool Pull() {
 			float fill = rc.roboFill;
 			int count = Lever.measureNumber;
 			while (Lever.measureNumber == count) Host.Step();
-			Host.Step(3);
+			Host.Step(8);
 			float x = Density.measuredX;
+			GameObject shown = Find("electron") ?? Find("electronCaught!");
+			Assert.NotSame(dot, shown);
+			Assert.Equal(x, shown.transform.position.x);
+			dot = shown;
 			bool caught = x >= d.Find("DetectorLeftEnd").position.x && x <= d.Find("DetectorRightEnd").position.x;
-			Assert.Equal(fill + (caught ? 1 : 0), rc.roboFill);
-			if (caught) inside++; else outside++;
+			Assert.Equal(caught, shown.name == "electronCaught!");
+			Assert.Equal(caught ? (fill < 2 ? fill + 1 : 0) : fill, rc.roboFill);
+			return caught;
 		}
-		Assert.True(inside > 0 && outside > 0);
+		int misses = 0;
+		while (!Pull()) { }
+		while (!Pull()) misses++;
+		Assert.True(misses > 0);
+		Assert.Equal("2/2", Find("DetectorCapacity").GetComponent<TextMesh>().text);
+
+		// A third catch overcharges: the gauge empties, a life goes, and the next miss is cleared with the cloud back.
+		while (!Pull()) { }
+		Assert.Equal((0f, 2), (rc.roboFill, rc.lives));
+		Assert.False(Pull());
+		Host.Step(40);
+		Assert.Null(Find("electron"));
+		Assert.Equal(1f, Find("Cloud").GetComponent<SpriteRenderer>().color.a);
 
 		MeshTest area = Find("ShadedArea").GetComponent<MeshTest>();
 		area.enable = true;

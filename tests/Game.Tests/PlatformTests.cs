@@ -221,6 +221,22 @@ public class PlatformTests : SceneTest {
 	}
 
 	[Fact]
+	public void J25_IntroMulti3SignEventFadesInAHiddenSign() {
+		var tut = Level<IntroMulti3_Tut>(deltaX: 3);
+		SpriteRenderer hidden = Sprite("Sign 1", null, 2, -2).GetComponent<SpriteRenderer>();
+		hidden.color = new Color(1, 1, 1, 0);
+		var sign = Box<SignScript>(Sprite("Sign 0", null, -3, -2), 0.6f, 1, true);
+		sign.gameObject.AddComponent<FadeObjectInOut>();
+		Sprite("Speech_bubble", sign.gameObject).AddComponent<Animator>();
+		(sign.triggerEventsEnter = new UnityEvent()).AddListener(tut.ShowSign);
+		Host.Step();
+		Walk("Robot", -3.2f);
+		Host.Step(30);
+		Assert.Equal(1f, hidden.color.a);
+		NoErrors();
+	}
+
+	[Fact]
 	public void J29_PotProfileLevelShowsTheProfileAndGivesFourLives() {
 		Level<PotProfileTutManager1>(deltaX: -4.6f, psiX: -3);
 		Host.Step();
