@@ -88,14 +88,14 @@ public class EnemyScript2 : MonoBehaviour
               if(t)
               {
                   Destroy(coll.gameObject);
-                  StopCoroutine(EnemyShoot());
+                  StopCoroutine("EnemyShoot");
                   StartCoroutine("ShockPeriod");
               }
             }
             else
             {
                 Destroy(coll.gameObject);
-                StopCoroutine(EnemyShoot());
+                StopCoroutine("EnemyShoot");
                 StartCoroutine("ShockPeriod");
             }
         }
@@ -121,7 +121,7 @@ public class EnemyScript2 : MonoBehaviour
             rb.velocity = new Vector2(0,-3f);
             rb.angularVelocity = -50;
             t = 0;
-            StopCoroutine(EnemyShoot());
+            StopCoroutine("EnemyShoot");
             Debug.Log(rb.velocity);
             fadeHandler.FadeOut(GameObject.Find("EnemyBot2"), 2f);
             yield return new WaitForSeconds(2f);

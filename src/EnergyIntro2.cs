@@ -83,8 +83,9 @@ public class EnergyIntro2 : TutorialUtilities
         enem.range = 0f;
         enem.speed = 1.3f;
         enem.dirFacing = -1f;
-        // Armor energy 4 here, against 3 in the first energy level, matches the energy value of 3
-        // that Done waits for.
+        // Armor energy 4 here, against 3 in the first energy level: the 3 eV light that Done waits
+        // for lifts the electron 3 eV above its level, as 2 eV light lifts 1 to 3 against armor 3
+        // in the first two-player energy lesson.
         enem.armorEnergy = 4f;
         enem.stunPeriod = 300f;
 

@@ -25,6 +25,14 @@ public class EnergyLevels : MonoBehaviour {
 		lineMaterial = Resources.Load("Line") as Material;
 	}
 
+	// The lines follow showEnergyLevels from the frame it changes.
+	void Update () {
+		for (int i = 0; i < num_elevel; i++){
+			Transform level = transform.Find("EnergyLevel " + i);
+			if (level != null) level.GetComponent<LineRenderer>().enabled = showEnergyLevels;
+		}
+	}
+
 	public float energyDifference(int from, int to){
 		return energy_set[to] - energy_set[from];
 	}

@@ -369,7 +369,7 @@ public class EnergyLevels1_TutManager : TutorialUtilities
     void RightEnergy4()
     {
         Move(speechBubble, new Vector3(pd.xmax, robot.transform.position.y + sbHeight + 2.3f, 1.66f), 0.5f);
-        fadeHandler.Highlight(new GameObject[] {GameObject.Find("EnergyLevel 2"), GameObject.Find("EnergyLevel 1")});
+        fadeHandler.Highlight(new GameObject[] {GameObject.Find("EnergyLevel 2"), GameObject.Find("EnergyLevel 0")});
         tutText.text = "To get from 0.5 eV to 4.3 eV, you need 4.3 - 0.5 = 3.8 eV, and so on. You need the exact energy difference to jump between any 2 levels.";
         continueText.text = "(Press Space to Continue)";
     }

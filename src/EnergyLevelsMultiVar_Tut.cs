@@ -122,8 +122,11 @@ public class EnergyLevelsMultiVar_Tut : TutorialUtilities
             NeedMoreEnergy();
         });
 
-        // EnergyLevels1 is never added to the list, so the step after NeedMoreEnergy is
-        // EnergyLevels2.
+        // EnergyLevels1 shows the levels that EnergyLevels2 then points at.
+        actionList.Add(() =>
+        {
+            EnergyLevels1();
+        });
         actionList.Add(() =>
         {
             EnergyLevels2();

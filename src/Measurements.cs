@@ -128,7 +128,7 @@ public class Measurements : MonoBehaviour
                 // Because gotANewElectron was just set, the reset block below leaves the cloud
                 // hidden, and catchAction keeps the electron alive for electronAbsorb.
                 measureOn = false;                  //Each no more measurements; this measurement got caught
-                leverAnim.SetBool("measure", false);    //We don't need the lever animation anymore since its caught
+                if (leverAnim != null) leverAnim.SetBool("measure", false);    //We don't need the lever animation anymore since its caught
             }
         }
         if (!measureOn)             //If all that code above doesn't run, then we need to set local variables back to wat they are

@@ -130,9 +130,8 @@ public class ProbDense : MonoBehaviour {
         xmin = pp.xmin;
         xmax = pp.xmax;
         yfloor = pp.yfloor + 0.1f;
-        // Integer division: E 0 gives 7, E 1 gives 3, E 6 and above give 0, which flattens the
-        // curve.
-        scaleY = 7 / (1 + el.E);
+        // E 0 gives 7, E 1 gives 3.5: higher levels are drawn smaller.
+        scaleY = 7f / (1 + el.E);
 
         lineRenderer = GetComponent<LineRenderer>();
 

@@ -187,8 +187,23 @@ public class RoboController : MonoBehaviour {
 	Sprite[] healthMeters;
 
 	bool lateStart;
+	// A press on a rendered frame in which no physics step falls is kept for the next step.
+	bool measureKeyDown, fireKeyDown, steppedThisFrame;
+
+	void Update() {
+		if (!steppedThisFrame) {
+			measureKeyDown = measureKeyDown || MeasureKeyDown();
+			fireKeyDown = fireKeyDown || Input.GetKeyDown(KeyCode.Space);
+		}
+		steppedThisFrame = false;
+	}
+
+	bool MeasureKeyDown() {
+		return (Player == 1 && Input.GetKeyDown(KeyCode.DownArrow)) || (Player == 2 && Input.GetKeyDown(KeyCode.S));
+	}
 
 	void FixedUpdate() {
+		steppedThisFrame = true;
 		if (lateStart) {
 			healthSprite = transform.FindDeepChild("RoboHealthMeter").gameObject.GetComponent<SpriteRenderer>();
 			// The folder is chosen by the starting life count, and one sprite per remaining life
@@ -206,7 +221,7 @@ public class RoboController : MonoBehaviour {
 
 			measuringArm.SetBool("ready", true);
 
-			if ((Player == 1 && Input.GetKeyDown(KeyCode.DownArrow)) || (Player == 2 && Input.GetKeyDown(KeyCode.S))) {
+			if (measureKeyDown || MeasureKeyDown()) {
 				// Snaps the robot just left of the lever and faces it right, so the arm lines up
 				// with the lever.
 				roboBottom.transform.position = new Vector3(lever.transform.position.x - 0.3f, roboBottom.transform.position.y);
@@ -355,7 +370,7 @@ public class RoboController : MonoBehaviour {
 
 
 			// Space fires for either player, and only while there is some fill to shoot.
-			if (Input.GetKeyDown(KeyCode.Space) && roboFill != 0) {
+			if ((fireKeyDown || Input.GetKeyDown(KeyCode.Space)) && roboFill != 0) {
 
 				StartCoroutine(RoboAttack());
 
@@ -369,6 +384,8 @@ public class RoboController : MonoBehaviour {
 				roboTop.transform.position = new Vector3(roboBottom.transform.position.x - 0.05f, roboBottom.transform.position.y + roboTopHeightDiff);
 			}
 		}
+		measureKeyDown = false;
+		fireKeyDown = false;
 	}
 
 	public void roboFillFunction(float value) {

@@ -38,6 +38,7 @@ public class RoboParts : MonoBehaviour {
 		RoboBottomSideCorresp = Resources.LoadAll<Sprite>("Robo Parts/Bottom Side");
 		RoboBottomSide.sprite = RoboBottomSideCorresp[bottomIndex];
 		BottomDisplay.sprite = RoboBottomFrontOptions[bottomIndex];
+		RoboBottomSideMemory = RoboBottomSide.sprite;
 	}
 
 	// Update is called once per frame
@@ -57,8 +58,7 @@ public class RoboParts : MonoBehaviour {
 		}
 		RoboBottomSide.sprite = RoboBottomSideCorresp[bottomIndex];
 		BottomDisplay.sprite = RoboBottomFrontOptions[bottomIndex];
-		// Remembers the choice; only a toggle sets it, so the starting bottom is not stored unless
-		// changed.
+		// Remembers the choice; Start stores the starting bottom.
 		RoboBottomSideMemory = RoboBottomSide.sprite;
 	}
 

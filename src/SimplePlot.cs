@@ -133,8 +133,8 @@ float nm = 1E-9f;
 float ev = 1.6E-19f;
 float electronMass = 9.1093825E-31f;
 
-// This is the kinetic coefficient -hbar^2/(2m) in units of nm and eV, worked out in double because
-// hbar*hbar underflows a float.
+// This is the kinetic coefficient -h^2/(2m) in units of nm and eV, worked out in double because
+// hbar*hbar underflows a float. hbar holds Planck's h, as Solver's 1.506167 does.
 float coef=(float)(-(double)hbar*hbar/2/electronMass/nm/nm/ev);// -hbar^2/2m *(lambda/d)^2  ,in nm and eV
 
 float[] xw = numeric.linspace(xmin,xmax,num_points-2);

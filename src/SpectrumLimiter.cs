@@ -56,11 +56,14 @@ public class SpectrumLimiter : MonoBehaviour {
 		// Light shorter than 350 nm pushes the limit to the right edge, which leaves no grey
 		// region.
 		if (batteryLambda< sl.rightLambda){sl.limitX=spectrumMaxX;}
-		// When the battery cannot reach even 800 nm, the slider is pinned to the left edge, shows
-		// the minimum energy, and the text is dimmed to half alpha.
+		// When the battery cannot reach even 800 nm, the slider is pinned to the left edge with the
+		// minimum energy, its wavelength and colour, and the text is dimmed to half alpha.
 		if (batteryLambda > sl.leftLambda) {
 						sl.limitX = spectrumMinX;
 						sl.transform.position = new Vector3 (sl.limitX, sl.transform.position.y);
+						sl.lambda = sl.getWavelength (sl.limitX);
+						sl.energy = sl.minEnergy;
+						GameObject.Find ("Light").GetComponent<SpriteRenderer> ().color = sl.getPixelColor ();
 						GameObject.Find ("LightEnergyText").GetComponent<TextMesh> ().text = "" + sl.minEnergy + " eV";
 						GameObject.Find ("LightEnergyText").GetComponent<TextMesh> ().color = new Color (c.r, c.g, c.b, 0.5f);
 						GameObject.Find ("E =").GetComponent<TextMesh> ().color = new Color (c2.r, c2.g, c2.b, 0.5f);
@@ -70,9 +73,9 @@ public class SpectrumLimiter : MonoBehaviour {
 				}
 
 
-		// A new mesh is allocated every frame; it is a quad covering the spectrum from limitX to
-		// the right edge.
-		mesh =new Mesh();
+		// One mesh, made on the first frame and refilled every frame: a quad covering the spectrum
+		// from limitX to the right edge.
+		if (mesh == null) mesh =new Mesh();
 		// custom mesh generator
 
 		Vector3[] vert = new Vector3[4];

@@ -153,7 +153,7 @@ public class TutorialManager : TutorialUtilities {
         tutText.text = "Now, when agent Delta operates that switch, the cloud collapses to a small blue dot. That's a measurement.";
         continueText.text = "(Press space to continue)";
         fadeHandler.Highlight(GameObject.Find("Lever"), GameObject.Find("AllyBot"));
-        StartCoroutine(Measurement1Coroutine());
+        StartCoroutine("Measurement1Coroutine");
     }
 
     IEnumerator Measurement1Coroutine()
@@ -170,8 +170,8 @@ public class TutorialManager : TutorialUtilities {
 
     void Reset()
     {
-        // This passes a new enumerator, so it does not stop the coroutine started in Measurement1.
-        StopCoroutine(Measurement1Coroutine());
+        // Stops the arrow and label of Measurement1 if its 0.2 s have not passed yet.
+        StopCoroutine("Measurement1Coroutine");
         tutText.text = "Upon resetting the system, the dot dissapears and the cloud returns.";
         Destroy(measurementText);
         Destroy(arrow2);

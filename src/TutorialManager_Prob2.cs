@@ -404,7 +404,8 @@ public class TutorialManager_Prob2 : TutorialUtilities
 
 	private void Enemy()
 	{
-		// This returns at once, and the enemy appears 2 seconds later.
+		// This returns at once, and the enemy appears 2 seconds later; Space waits until then.
+		pause = true;
 		StartCoroutine(WaitForShot());
 	}
 

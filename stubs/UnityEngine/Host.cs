@@ -26,9 +26,10 @@ namespace UnityEngine
 			Scenes = new string[0];
 		}
 
-		public static void Step(int frames = 1)
+		/// Runs frames; with physics false they are rendered frames in which no physics step falls.
+		public static void Step(int frames = 1, bool physics = true)
 		{
-			for (int i = 0; i < frames; i++) World.RunFrame();
+			for (int i = 0; i < frames; i++) World.RunFrame(physics);
 		}
 
 		public static void Hold(params KeyCode[] keys)

@@ -155,13 +155,15 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void RunFrame()
+		internal static void RunFrame(bool physics = true)
 		{
 			frame++;
 			Input.BeginFrame();
 			RunStarts();
-			RunMessage("FixedUpdate");
-			Physics2D.Simulate();
+			if (physics) {
+				RunMessage("FixedUpdate");
+				Physics2D.Simulate();
+			}
 			RunStarts();
 			RunMessage("Update");
 			Input.MouseEvents();

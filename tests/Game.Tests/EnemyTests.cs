@@ -241,7 +241,8 @@ public class EnemyTests : SceneTest
 		Host.Press(KeyCode.Space);
 		Until(() => bot.health == 1, 60);
 		Assert.Equal(1, bat.filled);
-		for (int i = 0; i < 70; i++) { Host.Step(); Assert.False(ray.enabled); }
+		var body = bot.GetComponent<Rigidbody2D>();
+		for (int i = 0; i < 70; i++) { Host.Step(); Assert.False(ray.enabled); Assert.Equal(Vector2.zero, body.velocity); }
 		NoErrors();
 	}
 

@@ -253,7 +253,9 @@ public class EnergyTests : SceneTest {
 		WalkTo(-2.4f);
 		Press(KeyCode.DownArrow);
 		Assert.StartsWith("Uh-oh", Tut);
-		Space(6);
+		Space(2);
+		Assert.True(Find("EnergyLevel 0").GetComponent<LineRenderer>().enabled);
+		Space(5);
 		WalkTo(-3.6f);
 		Press(KeyCode.DownArrow, 55);
 		Assert.StartsWith("Great job!", Tut);
@@ -316,7 +318,10 @@ public class EnergyTests : SceneTest {
 		Add<LineRenderer>("BatteryFill", battery).gameObject.AddComponent<BatteryFill>().filled = filled;
 		var limiter = Add<MeshFilter>("SpectrumLimiter");
 		limiter.gameObject.AddComponent<SpectrumLimiter>();
-		Host.Step(2);
+		Host.Step();
+		Mesh mesh = limiter.mesh;
+		Host.Step();
+		Assert.Same(mesh, limiter.mesh);
 		Assert.Equal(limitX, Sl.limitX, 2);
 		Assert.Equal(new[] { limitX, limitX, 5, 5 }, limiter.mesh.vertices.Select(v => (float)Math.Round(v.x, 3)));
 		Assert.All(new[] { "LightEnergyText", "E =" }, n => Assert.Equal(alpha, Find(n).GetComponent<TextMesh>().color.a));

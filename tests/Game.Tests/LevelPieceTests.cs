@@ -192,6 +192,18 @@ public class LevelPieceTests : SceneTest {
 		Assert.Null(Find("DetectorSmall"));
 		Assert.Equal(3, prob2.sCounter);
 		Assert.Equal(2.68f, Width(Find("Detector")), 4);
+
+		// Through the reading steps to the catch; after it, Space brings the enemy in 2 s, and Space meanwhile waits.
+		for (int i = 0; i < 5; i++) { Host.Press(KeyCode.Space); Host.Step(); }
+		Play(60, KeyCode.RightArrow);
+		for (int i = 0; i < 600 && prob2.sCounter == 8; i++) Host.Step();
+		Assert.Equal(9, prob2.sCounter);
+		Host.Press(KeyCode.Space);
+		Host.Step(20);
+		Host.Press(KeyCode.Space);
+		Host.Step(100);
+		Assert.Equal(10, prob2.sCounter);
+		Assert.StartsWith("Great! Now let's shoot", Find("TutTextBox").GetComponent<Text>().text);
 		NoErrors();
 	}
 

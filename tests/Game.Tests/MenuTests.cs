@@ -153,7 +153,7 @@ public class MenuTests : SceneTest {
 		SpriteRenderer side = Find("RoboBottomSide").GetComponent<SpriteRenderer>();
 		SpriteRenderer front = Find("BottomDisplay").GetComponent<SpriteRenderer>();
 		Host.Step();
-		Assert.Equal(("0", "0"), (side.sprite.name, front.sprite.name));
+		Assert.Equal(("0", "0", "0"), (side.sprite.name, front.sprite.name, parts.RoboBottomSideMemory?.name));
 		parts.BottomToggleLeft();
 		Assert.Equal(("2", "2"), (side.sprite.name, front.sprite.name));
 		parts.BottomToggleRight();

@@ -92,6 +92,40 @@ public class RobotTests : SceneTest
 		NoErrors();
 	}
 
+	// A press on a rendered frame in which no physics step falls still measures, and still fires.
+	[Fact]
+	public void J7_KeysPressedBetweenPhysicsStepsMeasureAndFire()
+	{
+		Level();
+		WideDetector();
+		Play(60, KeyCode.RightArrow);
+		Host.Press(KeyCode.DownArrow);
+		Host.Step(1, physics: false);
+		Host.Step(50);
+		Assert.Equal((1, 1f), (Lever.measureNumber, robot.roboFill));
+		Host.Step(50);
+		Host.Press(KeyCode.Space);
+		Host.Step(1, physics: false);
+		Host.Step(50);
+		Assert.Single(GameObject.FindGameObjectsWithTag("electron"));
+		Assert.Equal(0, robot.roboFill);
+		NoErrors();
+	}
+
+	// Start lets the scene go without a "Lever": a measurement the robot catches then leaves no lever to reset.
+	[Fact]
+	public void J9_CatchInASceneWithoutALeverObject()
+	{
+		robot = MeasurementLevel.Build();
+		Find("Lever").name = "Lever (1)";
+		WideDetector();
+		Host.Step();
+		Find("Measurements").GetComponent<Measurements>().measureOn = true;
+		Host.Step(10);
+		Assert.Equal(1, robot.roboFill);
+		NoErrors();
+	}
+
 	[Fact]
 	public void J8_ArrowsWalkAndTurnTheRobotUpJumpsAndWallsStopIt()
 	{

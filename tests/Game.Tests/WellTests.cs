@@ -46,7 +46,7 @@ public class WellTests : SceneTest {
 		el.energyPlot();
 		ys = Ys(pd.GetComponent<LineRenderer>());
 		Assert.InRange(ys[52] - (pp.yfloor + 0.1f), -0.01f, 0.01f);
-		Assert.True(ys.Max() > pp.yfloor + 0.5f);
+		Assert.Equal(3.5f * s.waveFunctions[1].Max(v => v * v), ys.Max() - (pp.yfloor + 0.1f), 3);
 		Assert.Equal(Color.blue, Level(1).startColor);
 		NoErrors();
 	}
